@@ -1,0 +1,44 @@
+using UnityEngine;
+
+//COMMUNICATE WITH: something that needs internet connection
+//Script check, if user is connected with intenet connection
+[System.Serializable]
+public class internet_connection_test : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        //check if there is an internet connection
+        if (CheckForInternetConnection() == false) ((GameObject) gameObject ).SetActive( true ); //turn on internet alert ( asking for internet connectio)
+        else ((GameObject) gameObject ).SetActive( false );
+    }
+    public virtual void Update()
+    {
+    }
+    //EXECUTE - Method check connection to google.com
+    /// <summary>
+    /// Check to: www.google.com
+    /// </summary>
+    public virtual bool CheckForInternetConnection()
+    {
+        System.Net.WebClient client = null;
+        System.IO.Stream stream = null;
+        try
+        {
+            client = new System.Net.WebClient();
+            stream = client.OpenRead("http://www.google.com");
+            return true;
+        }
+        catch (System.Exception)
+        {
+            return false;
+        }
+        finally
+        {
+            if (((object)client != null)) client.Dispose();
+            if (((object)stream != null)) stream.Dispose();
+        }
+    }
+    public virtual void Main()
+    {
+    }
+}
