@@ -84,13 +84,13 @@ public class house : MonoBehaviour
                     PlayerPrefs.SetFloat("wallet_down", PlayerPrefs.GetFloat("wallet_down", 0) - _event.repair_price);
                     PlayerPrefs.Save();
                     cash_txt.text = (PlayerPrefs.GetFloat("wallet_down")).ToString("F2") + " B";
-                    ((_event).gameObject.SendMessage("set_population_down_bol", true));
+                    (_event).gameObject.SendMessage("set_population_down_bol", true);
                 }
                 if (repaired) break;
             }
             for (int w = 0; w < UnityScript.Lang.Extensions.get_length(images); w++)
             {
-                if (((images[w]).gameObject.tag == "red_zone_down_base") && ((images[w].fillAmount >= 1) == false)) ((_event).gameObject.SendMessage("set_population_down_bol", false));
+                if (((images[w]).gameObject.tag == "red_zone_down_base") && ((images[w].fillAmount >= 1) == false)) (_event).gameObject.SendMessage("set_population_down_bol", false);
             }
         }
     }
@@ -162,13 +162,13 @@ public class house : MonoBehaviour
                     PlayerPrefs.SetFloat("wallet_up", PlayerPrefs.GetFloat("wallet_up", 0) - _event.repair_price);
                     PlayerPrefs.Save();
                     cash_txt.text = (PlayerPrefs.GetFloat("wallet_up")).ToString("F2") + " B";
-                    ((_event).gameObject.SendMessage("set_population_up_bol", true));
+                    (_event).gameObject.SendMessage("set_population_up_bol", true);
                 }
                 if (repaired_up) break;
             }
             for (int wa = 0; wa < UnityScript.Lang.Extensions.get_length(images_up); wa++)
             {
-                if (((images_up[wa]).gameObject.tag == "red_zone_up_base") && ((images_up[wa].fillAmount >= 1) == false)) ((_event).gameObject.SendMessage("set_population_up_bol", false));
+                if (((images_up[wa]).gameObject.tag == "red_zone_up_base") && ((images_up[wa].fillAmount >= 1) == false)) (_event).gameObject.SendMessage("set_population_up_bol", false);
             }
         }
     }
@@ -302,8 +302,8 @@ public class house : MonoBehaviour
     /// <param name="refr">Refresh time for slider corutine</param>
     public virtual void start_slider(float refr)
     {
-        ((slider).gameObject.SetActive(true));
-        ((slider).SendMessage("set_speed", refr));
+        (slider).gameObject.SetActive(true);
+        (slider).SendMessage("set_speed", refr);
     }
     public virtual void Main()
     {
