@@ -1,0 +1,92 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+//The levels as the start builds them: launching, sound settings, level loading, the internet alert
+public class start_test
+{
+    //Job 1, two-player
+    [Fact]
+    public void a_touch_on_a_pad_launches_and_the_pad_unlocks_when_the_slider_is_full()
+    {
+        play.load("main_scene");
+        play.touch(0.1f, 60, 250);
+        Assert.Equal("8.00 B", play.text("money_down"));
+        Assert.False(play.get<Collider2D>("pad_down_1").enabled);
+        Assert.True(GameObject.Find("slider_down_1").activeSelf);
+        GameObject rocket = Assert.Single(play.tagged("rocket_down"));
+        play.touch(0.1f, 110, 300);
+        Assert.Equal(315, rocket.transform.rotation.eulerAngles.z, 1);
+        play.touch(0.2f);
+        Assert.True(rocket.transform.position.x > 70 && rocket.transform.position.y > 260);
+        Assert.True(play.until(() => play.get<Collider2D>("pad_down_1").enabled, 1));
+        Assert.Null(GameObject.Find("slider_down_1"));
+    }
+
+    [Fact]
+    public void a_launch_needs_the_wallet_to_cover_the_price()
+    {
+        play.load("main_scene");
+        for (int i = 0; i < 5; i++) play.tap(60 + 120 * i, 250);
+        Assert.Equal("0.00 B", play.text("money_down"));
+        play.tap(660, 250);
+        Assert.Equal(5, play.tagged("rocket_down").Length);
+        Assert.True(play.get<Collider2D>("pad_down_6").enabled);
+    }
+
+    //Job 11
+    [Fact]
+    public void the_menu_toggles_switch_music_and_effects_off_and_on()
+    {
+        play.load("menu");
+        foreach (string name in new[] { "music", "effects" })
+        {
+            play.get<Toggle>(name + "_toggle").isOn ^= true;
+            GameObject.Find("sounds_settings").SendMessage(name + "_change");
+        }
+        GameObject.Find("level_load").SendMessage("main_scene");
+        Application.run(0);
+        Assert.False(play.get<AudioSource>("music").isPlaying);
+        play.tap(60, 250);
+        play.tap(60, 1030);
+        Assert.True(play.until(() => play.all<explosion>().Any(), 3));
+        Assert.All(play.all<explosion>(), e => Assert.False(e.GetComponent<AudioSource>().isPlaying));
+
+        GameObject.Find("level_load").SendMessage("menu");
+        Application.run(0);
+        foreach (string name in new[] { "music", "effects" })
+        {
+            Assert.True(play.get<Toggle>(name + "_toggle").isOn);
+            play.get<Toggle>(name + "_toggle").isOn = false;
+            GameObject.Find("sounds_settings").SendMessage(name + "_change");
+        }
+        GameObject.Find("level_load").SendMessage("main_scene");
+        Application.run(0);
+        Assert.True(play.get<AudioSource>("music").isPlaying);
+    }
+
+    //Job 12
+    [Fact]
+    public void the_buttons_load_the_levels_and_the_menu_restores_game_time()
+    {
+        play.load("menu");
+        GameObject.Find("level_load").SendMessage("main_scene");
+        Assert.NotNull(play.get<rocket_control>("EventSystem"));
+        GameObject.Find("level_load").SendMessage("single");
+        Assert.NotNull(play.get<rocket_control_single_player>("EventSystem"));
+        GameObject.Find("EventSystem").SendMessage("pause");
+        GameObject.Find("level_load").SendMessage("menu");
+        Assert.NotNull(GameObject.Find("sounds_settings"));
+        Assert.Null(GameObject.Find("EventSystem"));
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    //Job 14
+    [Fact]
+    public void the_internet_alert_shows_without_a_connection()
+    {
+        play.load("menu");
+        Assert.True(GameObject.Find("internet_alert").activeSelf);
+    }
+}
