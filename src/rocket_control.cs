@@ -158,7 +158,7 @@ public class rocket_control : MonoBehaviour
 			}
 			else if (touchCount == 2)
 			{
-				if (touches[0].position.y >= touches[1].position.y)
+				if (touches[0].position.y <= touches[1].position.y)
 				{
 					if (touches[0].position.y >= bod_down_2.transform.position.y)
 					{

@@ -35,6 +35,18 @@ public class start_test
         Assert.True(play.get<Collider2D>("pad_down_6").enabled);
     }
 
+    [Fact]
+    public void two_fingers_one_on_each_side_launch_and_aim_a_rocket_each()
+    {
+        play.load("main_scene");
+        play.touch(0.1f, 60, 250, 660, 1030);
+        Assert.Equal("8.00 B", play.text("money_down"));
+        Assert.Equal("8.00 B", play.text("money_up"));
+        play.touch(0.1f, 110, 300, 610, 980);
+        Assert.Equal(315, Assert.Single(play.tagged("rocket_down")).transform.rotation.eulerAngles.z, 1);
+        Assert.Equal(135, Assert.Single(play.tagged("rocket_up")).transform.rotation.eulerAngles.z, 1);
+    }
+
     //Job 11
     [Fact]
     public void the_menu_toggles_switch_music_and_effects_off_and_on()
