@@ -171,17 +171,17 @@ public class rocket_control_single_player : MonoBehaviour
         StartCoroutine(computer());
     }
 
-    public void choose_down(RocketType rocketType)
+    public void choose_down(RocketTypeS rocketType)
     {
         switch (rocketType)
         {
-            case RocketType.rocket_type_1:
+            case RocketTypeS.rocket_type_1:
                 this.choose_rocket1 = this.rocket1;
                 break;
-            case RocketType.rocket_type_2:
+            case RocketTypeS.rocket_type_2:
                 this.choose_rocket1 = this.rocket2;
                 break;
-            case RocketType.rocket_type_3:
+            case RocketTypeS.rocket_type_3:
                 this.choose_rocket1 = this.rocket3;
                 break;
         }
