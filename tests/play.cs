@@ -25,6 +25,11 @@ public static class play
         return get<Text>(name).text;
     }
 
+    public static void send(string name, string method)
+    {
+        GameObject.Find(name).SendMessage(method);
+    }
+
     public static T[] all<T>()
     {
         return (T[])(object)UnityEngine.Object.FindObjectsOfType(typeof(T));
@@ -44,8 +49,8 @@ public static class play
 
     public static void tap(float x, float y)
     {
-        touch(0.1f, x, y);
-        touch(0.05f);
+        touch(0, x, y);
+        touch(0);
     }
 
     //Plays frames until the condition holds, for at most that many seconds

@@ -6,11 +6,13 @@ using Xunit;
 //The levels as the start builds them: launching, sound settings, level loading, the internet alert
 public class start_test
 {
-    //Job 1, two-player
-    [Fact]
-    public void a_touch_on_a_pad_launches_and_the_pad_unlocks_when_the_slider_is_full()
+    //Job 1
+    [Theory]
+    [InlineData("main_scene")]
+    [InlineData("single_player")]
+    public void a_touch_on_a_pad_launches_and_the_pad_unlocks_when_the_slider_is_full(string level)
     {
-        play.load("main_scene");
+        play.load(level);
         play.touch(0.1f, 60, 250);
         Assert.Equal("8.00 B", play.text("money_down"));
         Assert.False(play.get<Collider2D>("pad_down_1").enabled);
@@ -55,9 +57,9 @@ public class start_test
         foreach (string name in new[] { "music", "effects" })
         {
             play.get<Toggle>(name + "_toggle").isOn ^= true;
-            GameObject.Find("sounds_settings").SendMessage(name + "_change");
+            play.send("sounds_settings", name + "_change");
         }
-        GameObject.Find("level_load").SendMessage("main_scene");
+        play.send("level_load", "main_scene");
         Application.run(0);
         Assert.False(play.get<AudioSource>("music").isPlaying);
         play.tap(60, 250);
@@ -65,15 +67,15 @@ public class start_test
         Assert.True(play.until(() => play.all<explosion>().Any(), 3));
         Assert.All(play.all<explosion>(), e => Assert.False(e.GetComponent<AudioSource>().isPlaying));
 
-        GameObject.Find("level_load").SendMessage("menu");
+        play.send("level_load", "menu");
         Application.run(0);
         foreach (string name in new[] { "music", "effects" })
         {
             Assert.True(play.get<Toggle>(name + "_toggle").isOn);
             play.get<Toggle>(name + "_toggle").isOn = false;
-            GameObject.Find("sounds_settings").SendMessage(name + "_change");
+            play.send("sounds_settings", name + "_change");
         }
-        GameObject.Find("level_load").SendMessage("main_scene");
+        play.send("level_load", "main_scene");
         Application.run(0);
         Assert.True(play.get<AudioSource>("music").isPlaying);
     }
@@ -83,12 +85,12 @@ public class start_test
     public void the_buttons_load_the_levels_and_the_menu_restores_game_time()
     {
         play.load("menu");
-        GameObject.Find("level_load").SendMessage("main_scene");
+        play.send("level_load", "main_scene");
         Assert.NotNull(play.get<rocket_control>("EventSystem"));
-        GameObject.Find("level_load").SendMessage("single");
+        play.send("level_load", "single");
         Assert.NotNull(play.get<rocket_control_single_player>("EventSystem"));
-        GameObject.Find("EventSystem").SendMessage("pause");
-        GameObject.Find("level_load").SendMessage("menu");
+        play.send("EventSystem", "pause");
+        play.send("level_load", "menu");
         Assert.NotNull(GameObject.Find("sounds_settings"));
         Assert.Null(GameObject.Find("EventSystem"));
         Assert.Equal(1, Time.timeScale);

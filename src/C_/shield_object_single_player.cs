@@ -91,11 +91,11 @@ public class shield_object_single_player : MonoBehaviour
         if (this.gameObject.tag == "shield_down")
             if (other.gameObject.tag == "rocket_up")
                 {
+                this.other_force = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force;
                 if (((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force <= this.resistance) 
                 {
                     this.explode = (GameObject)Instantiate(((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).explosion, other.gameObject.transform.position, other.gameObject.transform.rotation);
                     this.explode.transform.SetParent(this.cn.transform);
-                    this.other_force = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force;
                     Destroy(other.gameObject);
                 }
                     if (this.other_force >= this.resistance) this.InvokeRepeating("slow_destroy", 0f, 0.1f);
@@ -104,11 +104,11 @@ public class shield_object_single_player : MonoBehaviour
         if (this.gameObject.tag == "shield_up")
             if (other.gameObject.tag == "rocket_down")
             {
+                this.other_force = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force;
                 if (((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force <= this.resistance) 
                 {
                     this.explode = (GameObject)Instantiate(((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).explosion, other.gameObject.transform.position, other.gameObject.transform.rotation);
                     this.explode.transform.SetParent(this.cn.transform);
-                    this.other_force = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force;
                     Destroy(other.gameObject);
                 }
                     if (this.other_force >= this.resistance) this.InvokeRepeating("slow_destroy", 0f, 0.1f); 

@@ -98,11 +98,11 @@ public class shield_object : MonoBehaviour
 	{
 		if (this.gameObject.tag == "shield_down" && other.gameObject.tag == "rocket_up")
 		{
+			other_force = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force;
 			if (!(((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force > resistance))
 			{
 				explode = (GameObject)Instantiate(((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).explosion, other.gameObject.transform.position, other.gameObject.transform.rotation);
 				explode.transform.SetParent(cn.transform);
-				other_force = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force;
 				Destroy(other.gameObject);
 			}
 
@@ -115,11 +115,11 @@ public class shield_object : MonoBehaviour
 		}
 		if (this.gameObject.tag == "shield_up" && other.gameObject.tag == "rocket_down")
 		{
+			other_force = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force;
 			if (!(((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force > resistance))
 			{
 				explode = (GameObject)Instantiate(((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).explosion, other.gameObject.transform.position, other.gameObject.transform.rotation);
 				explode.transform.SetParent(cn.transform);
-				other_force = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).force;
 				Destroy(other.gameObject);
 			}
 
