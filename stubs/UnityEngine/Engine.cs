@@ -161,7 +161,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public int tapCount;
     }
@@ -183,7 +182,7 @@ namespace UnityEngine
 
         internal static void begin_frame()
         {
-            touches = fingers.Select((p, i) => new Touch { fingerId = i, position = p, tapCount = 1 }).ToArray();
+            touches = fingers.Select(p => new Touch { position = p, tapCount = 1 }).ToArray();
             anyKeyDown = fingers.Length > fingers_before;
             fingers_before = fingers.Length;
         }

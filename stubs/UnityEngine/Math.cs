@@ -16,7 +16,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")"; }
     }
 
     public struct Vector3
@@ -122,13 +121,13 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public static float Abs(float f) { return Math.Abs(f); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
+        internal static float Sin(float f) { return (float)Math.Sin(f); }
+        internal static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static float Clamp01(float f) { return Math.Clamp(f, 0, 1); }
-        public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
+        internal static float Clamp01(float f) { return Math.Clamp(f, 0, 1); }
+        internal static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
 
         //Critically damped spring toward the target, over the shorter way round, solved exactly for one frame
         public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)

@@ -81,7 +81,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
-        public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+        internal bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
         {
