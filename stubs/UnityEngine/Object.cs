@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = (GameObject)original;
             var copies = new Dictionary<Object, Object>();
             GameObject copy = source.copy(copies);
             GameObject.roots.Add(copy);
@@ -35,7 +35,7 @@ namespace UnityEngine
             copy.transform.rotation = rotation;
             foreach (Object o in copies.Values)
                 if (o is Component && !(o is Transform)) o.relink(copies);
-            return copies[original];
+            return copy;
         }
 
         public static void Destroy(Object obj)
@@ -166,11 +166,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            gameObject.SendMessage(methodName);
         }
 
         public void SendMessage(string methodName, object value)
