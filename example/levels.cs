@@ -176,7 +176,8 @@ public static class levels
             for (int i = 0; i < 3; i++)
             {
                 dynamic type = single ? buttons[i].AddComponent<rocket_type_single_player>() : (Component)buttons[i].AddComponent<rocket_type>();
-                type.rocketType = single ? (dynamic)(RocketTypeS)i : (RocketType)i;
+                //rocket_type_single_player sets its type in each choosen_* itself
+                if (!single) type.rocketType = (RocketType)i;
                 type.eventSystem = es;
                 type.rocket_btn_1 = toggles[0];
                 type.rocket_btn_2 = toggles[1];

@@ -83,12 +83,12 @@ public class rocket_control : MonoBehaviour
 
 	public void Update()
 	{
-		activation_rocket();
 		if (Input.anyKeyDown)
 		{
 			wallet_down = PlayerPrefs.GetFloat("wallet_down", wallet_down);
 			wallet_up = PlayerPrefs.GetFloat("wallet_up", wallet_up);
 		}
+		activation_rocket();
 		increase_wallet();
 		increase_popul();
 	}

@@ -154,6 +154,8 @@ public class level_test
         Assert.Equal("9.00 B", play.text("money_down"));
         Application.run(1);
         Assert.Equal("8.00 B", play.text("money_down"));
+        play.tap(660, 250);
+        Assert.Equal("6.00 B", play.text("money_down"));
         Assert.Equal(1, shield.GetComponent<Image>().color.a);
         if (level == "main_scene")
         {
@@ -178,7 +180,9 @@ public class level_test
             Assert.Contains(stronger, play.tagged("rocket_up"));
         }
         PlayerPrefs.SetFloat("wallet_down", 0);
-        Assert.True(play.until(() => GameObject.Find("shield(Clone)") == null, 3));
+        Application.run(2);
+        Assert.NotNull(GameObject.Find("shield(Clone)"));
+        Assert.True(play.until(() => GameObject.Find("shield(Clone)") == null, 20));
     }
 
     //Job 9

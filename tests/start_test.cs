@@ -1,4 +1,10 @@
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -96,11 +102,41 @@ public class start_test
         Assert.Equal(1, Time.timeScale);
     }
 
-    //Job 14
+    //Job 14: the level goes on while the network holds the check; an answer hides the alert
     [Fact]
-    public void the_internet_alert_shows_without_a_connection()
+    public void the_internet_alert_shows_until_the_connection_check_gets_an_answer()
     {
-        play.load("menu");
-        Assert.True(GameObject.Find("internet_alert").activeSelf);
+        TcpListener network = new TcpListener(IPAddress.Loopback, 0);
+        network.Start();
+        IWebProxy direct = WebRequest.DefaultWebProxy;
+        WebRequest.DefaultWebProxy = new WebProxy("http://localhost:" + ((IPEndPoint)network.LocalEndpoint).Port);
+        List<TcpClient> requests = new List<TcpClient>();
+        try
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            play.load("menu");
+            Application.run(1);
+            Assert.True(clock.Elapsed.TotalSeconds < 10);
+            GameObject alert = GameObject.Find("internet_alert");
+            Assert.True(alert.activeSelf);
+            //Checks of levels loaded before may come first: each is answered
+            Assert.True(SpinWait.SpinUntil(() =>
+            {
+                if (network.Pending())
+                {
+                    requests.Add(network.AcceptTcpClient());
+                    requests.Last().GetStream().Read(new byte[4096]);
+                    requests.Last().GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\n\r\n"));
+                }
+                Application.run(0);
+                return !alert.activeSelf;
+            }, 10000));
+        }
+        finally
+        {
+            WebRequest.DefaultWebProxy = direct;
+            network.Stop();
+            requests.ForEach(r => r.Dispose());
+        }
     }
 }

@@ -97,8 +97,8 @@ public class rocket_control_single_player : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        activation_rocket();
         if (Input.anyKeyDown) { this.wallet_down = PlayerPrefs.GetFloat("wallet_down", this.wallet_down); this.wallet_up = PlayerPrefs.GetFloat("wallet_up", this.wallet_up); }
+        activation_rocket();
         increase_wallet();
         increase_popul();
     }

@@ -95,6 +95,7 @@ public class rocket_type_single_player : MonoBehaviour
         this.rocket_btn_2.isOn = false;
         this.rocket_btn_3.isOn = false;
         this.price_txt.text = this.active_rocket_component.price.ToString("F2") + " B";
+        this.rocketType = RocketTypeS.rocket_type_1;
         this.eventSystem.SendMessage("choose_down", this.rocketType);
     }
 
@@ -104,6 +105,7 @@ public class rocket_type_single_player : MonoBehaviour
         this.rocket_btn_2.isOn = true;
         this.rocket_btn_3.isOn = false;
         this.price_txt.text = this.active_rocket_component.price.ToString("F2") + " B";
+        this.rocketType = RocketTypeS.rocket_type_2;
         this.eventSystem.SendMessage("choose_down", this.rocketType);
     }
 
@@ -113,6 +115,7 @@ public class rocket_type_single_player : MonoBehaviour
         this.rocket_btn_2.isOn = false;
         this.rocket_btn_3.isOn = true;
         this.price_txt.text = this.active_rocket_component.price.ToString("F2") + " B";
+        this.rocketType = RocketTypeS.rocket_type_3;
         this.eventSystem.SendMessage("choose_down", this.rocketType);
     }
 }

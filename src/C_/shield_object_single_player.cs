@@ -47,7 +47,7 @@ public class shield_object_single_player : MonoBehaviour
                     PlayerPrefs.SetFloat("wallet_down", this.wallet_down);
                     PlayerPrefs.Save();
                 }
-                else this.InvokeRepeating("slow_destroy", 0f, 0.1f);
+                else if (!this.IsInvoking("slow_destroy")) this.InvokeRepeating("slow_destroy", 0f, 0.1f);
         if (this.index == 2)
             if (Time.time - this.starting_time >= 1)
                 if (PlayerPrefs.GetFloat("wallet_up") >= this.shield_price)
@@ -59,7 +59,7 @@ public class shield_object_single_player : MonoBehaviour
                     PlayerPrefs.SetFloat("wallet_up", this.wallet_up);
                     PlayerPrefs.Save();
                 }
-                else this.InvokeRepeating("slow_destroy", 0f, 0.1f);
+                else if (!this.IsInvoking("slow_destroy")) this.InvokeRepeating("slow_destroy", 0f, 0.1f);
     }
 
     IEnumerator down(float start_time)

@@ -71,6 +71,11 @@ namespace UnityEngine
             invokes.Add(new invoke { owner = owner, method = method, due = due, rate = rate });
         }
 
+        internal static bool invoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Any(v => v.owner == owner && v.method == method);
+        }
+
         internal static void destroy(GameObject g)
         {
             if (g.destroyed) return;

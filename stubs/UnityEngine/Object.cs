@@ -197,5 +197,10 @@ namespace UnityEngine
         {
             engine.invoke_repeating(this, methodName, Time.time + time, repeatRate);
         }
+
+        public bool IsInvoking(string methodName)
+        {
+            return engine.invoking(this, methodName);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 //COMMUNICATE WITH: something that needs internet connection
@@ -5,10 +6,12 @@ using UnityEngine;
 [System.Serializable]
 public class internet_connection_test : MonoBehaviour
 {
-    public virtual void Start()
+    public virtual IEnumerator Start()
     {
-        //check if there is an internet connection
-        if (CheckForInternetConnection() == false) ((GameObject) gameObject ).SetActive( true ); //turn on internet alert ( asking for internet connectio)
+        //check if there is an internet connection, away from the main thread so that the game goes on
+        System.Threading.Tasks.Task<bool> check = System.Threading.Tasks.Task.Run(() => CheckForInternetConnection());
+        while (!check.IsCompleted) yield return null;
+        if (check.Result == false) ((GameObject) gameObject ).SetActive( true ); //turn on internet alert ( asking for internet connectio)
         else ((GameObject) gameObject ).SetActive( false );
     }
     public virtual void Update()

@@ -46,7 +46,7 @@ public class shield_object : MonoBehaviour
 				PlayerPrefs.SetFloat("wallet_down", wallet_down);
 				PlayerPrefs.Save();
 			}
-			else
+			else if (!IsInvoking("slow_destroy"))
 			{
 				InvokeRepeating("slow_destroy", 0f, 0.1f);
 			}
@@ -63,7 +63,7 @@ public class shield_object : MonoBehaviour
 				PlayerPrefs.SetFloat("wallet_up", wallet_up);
 				PlayerPrefs.Save();
 			}
-			else
+			else if (!IsInvoking("slow_destroy"))
 			{
 				InvokeRepeating("slow_destroy", 0f, 0.1f);
 			}
