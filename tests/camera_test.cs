@@ -5,7 +5,6 @@ using Xunit;
 
 public class camera_test
 {
-    //Job 13
     [Fact]
     public void start_centres_the_camera_with_half_the_height_as_its_size()
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-//Job 10: the computer's side of the single-player level
+//The computer's side of the single-player level
 public class computer_test
 {
     //A touch away from the pads: the controller takes both wallets from the saved values

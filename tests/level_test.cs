@@ -3,10 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-//Jobs 2 to 9, played in the levels as the start builds them
+//The game's rules, played in the levels as the start builds them
 public class level_test
 {
-    //Job 2
     [Fact]
     public void meeting_rockets_the_weaker_explodes_and_a_rocket_off_the_screen_is_removed()
     {
@@ -30,7 +29,6 @@ public class level_test
         Assert.True(System.Math.Abs(aside.transform.rotation.eulerAngles.z - 45) > 1);
     }
 
-    //Job 3
     [Theory]
     [InlineData("main_scene")]
     [InlineData("single_player")]
@@ -54,7 +52,6 @@ public class level_test
         Assert.NotNull(Assert.Single(play.all<animation_smoke>()).GetComponent<RawImage>().texture);
     }
 
-    //Job 4
     [Theory]
     [InlineData("main_scene")]
     [InlineData("single_player")]
@@ -80,7 +77,6 @@ public class level_test
         Assert.Equal(0.001f, Time.timeScale);
     }
 
-    //Job 5
     [Fact]
     public void wallets_grow_by_population_and_population_grows_only_while_undamaged()
     {
@@ -100,7 +96,6 @@ public class level_test
         Assert.Equal("12.00 M", play.text("population_down"));
     }
 
-    //Job 6
     [Theory]
     [InlineData("main_scene")]
     [InlineData("single_player")]
@@ -119,7 +114,6 @@ public class level_test
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("wallet_down"));
     }
 
-    //Job 7
     [Theory]
     [InlineData("main_scene")]
     [InlineData("single_player")]
@@ -139,7 +133,6 @@ public class level_test
         Assert.Equal("rocket_2(Clone)", Assert.Single(play.tagged("rocket_up")).name);
     }
 
-    //Job 8
     [Theory]
     [InlineData("main_scene", "birth_down")]
     [InlineData("single_player", "birth_down_single")]
@@ -185,7 +178,6 @@ public class level_test
         Assert.True(play.until(() => GameObject.Find("shield(Clone)") == null, 20));
     }
 
-    //Job 9
     [Theory]
     [InlineData("main_scene")]
     [InlineData("single_player")]

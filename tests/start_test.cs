@@ -12,7 +12,6 @@ using Xunit;
 //The levels as the start builds them: launching, sound settings, level loading, the internet alert
 public class start_test
 {
-    //Job 1
     [Theory]
     [InlineData("main_scene")]
     [InlineData("single_player")]
@@ -55,7 +54,6 @@ public class start_test
         Assert.Equal(135, Assert.Single(play.tagged("rocket_up")).transform.rotation.eulerAngles.z, 1);
     }
 
-    //Job 11
     [Fact]
     public void the_menu_toggles_switch_music_and_effects_off_and_on()
     {
@@ -86,7 +84,6 @@ public class start_test
         Assert.True(play.get<AudioSource>("music").isPlaying);
     }
 
-    //Job 12
     [Fact]
     public void the_buttons_load_the_levels_and_the_menu_restores_game_time()
     {
@@ -102,7 +99,7 @@ public class start_test
         Assert.Equal(1, Time.timeScale);
     }
 
-    //Job 14: the level goes on while the network holds the check; an answer hides the alert
+    //The level goes on while the network holds the check; an answer hides the alert
     [Fact]
     public void the_internet_alert_shows_until_the_connection_check_gets_an_answer()
     {
