@@ -188,11 +188,6 @@ namespace UnityEngine
             engine.start_coroutine(this, routine);
         }
 
-        public void StartCoroutine_Auto(IEnumerator routine)
-        {
-            StartCoroutine(routine);
-        }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             engine.invoke_repeating(this, methodName, Time.time + time, repeatRate);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the UI components as plain values, and the namespaces the scripts name.
+// Stand-in for the Unity engine: the UI components and the event system, as plain values.
 namespace UnityEngine.UI
 {
     public class Image : Behaviour
@@ -34,25 +34,6 @@ namespace UnityEngine.UI
 namespace UnityEngine.EventSystems
 {
     public class EventSystem : Behaviour
-    {
-    }
-}
-
-namespace UnityScript.Lang
-{
-    public static class Extensions
-    {
-        public static int get_length(System.Array a)
-        {
-            return a.Length;
-        }
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    //Placeholder, so that the scripts' using resolves
-    public class RuntimeServices
     {
     }
 }

@@ -25,7 +25,7 @@ public class animation_smoke : MonoBehaviour
     /// </summary>
     public virtual void animation()
     {
-        index = (int)(i % UnityScript.Lang.Extensions.get_length(smoke_animations));  //Divide array to number of parts by number of items in array -> we get number of actual items in array
+        index = i % smoke_animations.Length;  //Divide array to number of parts by number of items in array -> we get number of actual items in array
         raw.texture = smoke_animations[index];
         //Go to next texture
         i++;

@@ -75,7 +75,7 @@ public class house : MonoBehaviour
         {
             Image[] images = (Image[])Object.FindObjectsOfType(typeof(Image));
             bool repaired = false;
-            for (int q = 0; q < UnityScript.Lang.Extensions.get_length(images); q++)
+            for (int q = 0; q < images.Length; q++)
             {
                 if ((((images[q]).gameObject.tag == "red_zone_down_base") && (((images[q].fillAmount <= 0) == false)) && (((images[q].fillAmount >= 1) == false))))
                 {
@@ -88,7 +88,7 @@ public class house : MonoBehaviour
                 }
                 if (repaired) break;
             }
-            for (int w = 0; w < UnityScript.Lang.Extensions.get_length(images); w++)
+            for (int w = 0; w < images.Length; w++)
             {
                 if (((images[w]).gameObject.tag == "red_zone_down_base") && ((images[w].fillAmount >= 1) == false)) (_event).gameObject.SendMessage("set_population_down_bol", false);
             }
@@ -101,13 +101,13 @@ public class house : MonoBehaviour
         position_collision = (other).gameObject.transform.position;
         //Enable collider of house and not destroy house
         impact((((active_rocket)(other).gameObject.GetComponent(typeof(active_rocket))).force), other);
-        StartCoroutine_Auto(test_end());
+        StartCoroutine(test_end());
     }
     //Check if all houses of one side are destroyed and show game over screen
     public virtual IEnumerator test_end()
     {
         Image[] images = (Image[])Object.FindObjectsOfType(typeof(Image));
-        for (int j = 0; j < UnityScript.Lang.Extensions.get_length(images); j++)
+        for (int j = 0; j < images.Length; j++)
         {
             if (((images[j]).gameObject.tag == "red_zone_down_base") && ((images[j].fillAmount <= 0) == false)) end_down = false;
             if (((images[j]).gameObject.tag == "red_zone_up_base") && ((images[j].fillAmount <= 0) == false)) end_up = false;
@@ -116,7 +116,7 @@ public class house : MonoBehaviour
         {
             //Destroy all rockets in the air
             Image[] rockets = (Image[])Object.FindObjectsOfType(typeof(Image));
-            for (int l = 0; l < UnityScript.Lang.Extensions.get_length(rockets); l++)
+            for (int l = 0; l < rockets.Length; l++)
             {
                 if (((rockets[l]).gameObject.tag == "rocket_down") || ((rockets[l]).gameObject.tag == "rocket_up"))
                 {
@@ -153,7 +153,7 @@ public class house : MonoBehaviour
             //Get all objects of image components
             Image[] images_up = (Image[])Object.FindObjectsOfType(typeof(Image));
             bool repaired_up = false;
-            for (int qa = 0; qa < UnityScript.Lang.Extensions.get_length(images_up); qa++)
+            for (int qa = 0; qa < images_up.Length; qa++)
             {
                 if ((((images_up[qa]).gameObject.tag == "red_zone_up_base") && (((images_up[qa].fillAmount <= 0) == false)) && (((images_up[qa].fillAmount >= 1) == false))))
                 {
@@ -166,7 +166,7 @@ public class house : MonoBehaviour
                 }
                 if (repaired_up) break;
             }
-            for (int wa = 0; wa < UnityScript.Lang.Extensions.get_length(images_up); wa++)
+            for (int wa = 0; wa < images_up.Length; wa++)
             {
                 if (((images_up[wa]).gameObject.tag == "red_zone_up_base") && ((images_up[wa].fillAmount >= 1) == false)) (_event).gameObject.SendMessage("set_population_up_bol", false);
             }
