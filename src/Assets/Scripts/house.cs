@@ -62,7 +62,7 @@ public class house : MonoBehaviour
         home.fillAmount += repair_value;
         if (home.fillAmount > 1) home.fillAmount = 1;
         //Change color of house
-        ((Image)(((Image)((home).gameObject.transform.GetChild(0)).GetComponent(typeof(Image))))).color = Color.Lerp(((Image)(((Image)((home).gameObject.transform.GetChild(0)).GetComponent(typeof(Image))))).color, Color.white, repair_value * 2);
+        ((Image)home.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color = Color.Lerp(((Image)home.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color, Color.white, repair_value * 2);
         // Set population base on percent how is house broken
         if ((((house)(home).gameObject.GetComponent(typeof(house))).houseType == PopulationGroup.House_50) && ((((house)(home).gameObject.GetComponent(typeof(house))).population_count <= (_event.ak / 12f)) == false)) ((house)(home).gameObject.GetComponent(typeof(house))).population_count = _event.ak / 12f;
         if ((((house)(home).gameObject.GetComponent(typeof(house))).houseType == PopulationGroup.House_100) && ((((house)(home).gameObject.GetComponent(typeof(house))).population_count <= (_event.ak / 6f)) == false)) ((house)(home).gameObject.GetComponent(typeof(house))).population_count = _event.ak / 6f;
@@ -249,7 +249,7 @@ public class house : MonoBehaviour
             expl = (GameObject)Object.Instantiate(eplosion_prefab, position_collision, Quaternion.Euler(0, 0, 0));
             expl.transform.SetParent(cn.transform);
             image.fillAmount -= force_amount;
-            ((Image)(((Image)((image).gameObject.transform.GetChild(0)).GetComponent(typeof(Image))))).color = Color.Lerp(((Image)(((Image)((image).gameObject.transform.GetChild(0)).GetComponent(typeof(Image))))).color, Color.red, force);
+            ((Image)image.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color = Color.Lerp(((Image)image.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color, Color.red, force);
             (_event).gameObject.SendMessage("set_population_down_bol", false);
             population_count -= force;
             (_event).gameObject.SendMessage("popul_down_minus", force);
@@ -289,7 +289,7 @@ public class house : MonoBehaviour
             expl.transform.SetParent(cn.transform);
             (_event).gameObject.SendMessage("set_population_up_bol", false);
             image.fillAmount -= force_amount;
-            ((Image)(((Image)((image).gameObject.transform.GetChild(0)).GetComponent(typeof(Image))))).color = Color.Lerp(((Image)(((Image)((image).gameObject.transform.GetChild(0)).GetComponent(typeof(Image))))).color, Color.red, force);
+            ((Image)image.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color = Color.Lerp(((Image)image.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color, Color.red, force);
             population_count -= force;
             (_event).gameObject.SendMessage("popul_up_minus", force);
         }

@@ -11,8 +11,8 @@ public class internet_connection_test : MonoBehaviour
         //check if there is an internet connection, away from the main thread so that the game goes on
         System.Threading.Tasks.Task<bool> check = System.Threading.Tasks.Task.Run(() => CheckForInternetConnection());
         while (!check.IsCompleted) yield return null;
-        if (check.Result == false) ((GameObject) gameObject ).SetActive( true ); //turn on internet alert ( asking for internet connectio)
-        else ((GameObject) gameObject ).SetActive( false );
+        if (check.Result == false) gameObject.SetActive(true); //turn on internet alert ( asking for internet connectio)
+        else gameObject.SetActive(false);
     }
     public virtual void Update()
     {
@@ -37,8 +37,8 @@ public class internet_connection_test : MonoBehaviour
         }
         finally
         {
-            if (((object)client != null)) client.Dispose();
-            if (((object)stream != null)) stream.Dispose();
+            if (client != null) client.Dispose();
+            if (stream != null) stream.Dispose();
         }
     }
     public virtual void Main()

@@ -15,10 +15,10 @@ public class music_play_sound : MonoBehaviour
         //Play sound
         if (effects_bol)
         {
-            ((AudioSource) music).enabled = true;//play sound
+            music.enabled = true;//play sound
             music.Play();
         }
-        else ((AudioSource) music).enabled = false;// Stop sound
+        else music.enabled = false;// Stop sound
     }
     public virtual void Update()
     {

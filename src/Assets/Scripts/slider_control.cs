@@ -21,7 +21,7 @@ public class slider_control : MonoBehaviour
         {
             this.slider.value = 0f;
             this.slider.gameObject.SetActive(false);
-            ((Collider2D)((Transform)this.gameObject.transform.parent).transform.GetChild(0).GetComponent(typeof(Collider2D))).enabled = true;
+            ((Collider2D)this.gameObject.transform.parent.GetChild(0).GetComponent(typeof(Collider2D))).enabled = true;
         }
     }
 

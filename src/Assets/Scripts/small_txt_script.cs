@@ -16,27 +16,27 @@ public class small_txt_script : MonoBehaviour
     {
         this.rect_transform = (RectTransform)this.GetComponent(typeof(RectTransform));
         this.txt = (Text)this.GetComponent(typeof(Text));
-        this.txt.color = (Color)Color.yellow;
+        this.txt.color = Color.yellow;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (((Transform)this.rect_transform).localScale.x <= 1 &&
-            this.growth) { this.increase(); if (((Transform)this.rect_transform).localScale.x >= 1) this.growth = false; }
-        if (((Transform)this.rect_transform).localScale.x >= 0 &&
-            !this.growth) { this.decrease(); if (((Transform)this.rect_transform).localScale.x <= 0) Destroy(this.gameObject); }
+        if (this.rect_transform.localScale.x <= 1 &&
+            this.growth) { this.increase(); if (this.rect_transform.localScale.x >= 1) this.growth = false; }
+        if (this.rect_transform.localScale.x >= 0 &&
+            !this.growth) { this.decrease(); if (this.rect_transform.localScale.x <= 0) Destroy(this.gameObject); }
     }
 
     public void increase()
     {
-        ((Transform)this.rect_transform).localScale = new Vector3(((Transform)this.rect_transform).localScale.x + this.speed, ((Transform)this.rect_transform).localScale.y + this.speed, ((Transform)this.rect_transform).localScale.z);
+        this.rect_transform.localScale = new Vector3(this.rect_transform.localScale.x + this.speed, this.rect_transform.localScale.y + this.speed, this.rect_transform.localScale.z);
         this.txt.color = Color.Lerp(this.txt.color, Color.red, this.speed * 5);
     }
 
     public void decrease()
     {
-        ((Transform)this.rect_transform).localScale = new Vector3(((Transform)this.rect_transform).localScale.x - this.speed, ((Transform)this.rect_transform).localScale.y - this.speed, ((Transform)this.rect_transform).localScale.z);
+        this.rect_transform.localScale = new Vector3(this.rect_transform.localScale.x - this.speed, this.rect_transform.localScale.y - this.speed, this.rect_transform.localScale.z);
         this.txt.color = Color.Lerp(this.txt.color, Color.yellow, this.speed * 5);
     }
 }
