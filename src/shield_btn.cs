@@ -28,15 +28,7 @@ public class shield_btn : MonoBehaviour
 			shield_priv.transform.SetSiblingIndex(1);
 			shield_priv.transform.tag = "shield_down";
 			shield_priv.transform.localScale = new Vector3(1, 1, 1);
-			Vector3 position = shield_priv.transform.position;
-			position.x = Screen.width / 2;
-			shield_priv.transform.position = position;
-			position = shield_priv.transform.position;
-			position.z = 0;
-			shield_priv.transform.position = position;
-			position = shield_priv.transform.position;
-			position.y = @base.transform.position.y;
-			shield_priv.transform.position = position;
+			shield_priv.transform.position = new Vector3(Screen.width / 2, @base.transform.position.y, 0);
 			shield_priv.SendMessage("down", Time.time);
 		}
 	}
@@ -50,15 +42,7 @@ public class shield_btn : MonoBehaviour
 			shield_priv.transform.SetSiblingIndex(1);
 			shield_priv.transform.tag = "shield_down";
 			shield_priv.transform.localScale = new Vector3(1, 1, 1);
-			Vector3 position = shield_priv.transform.position;
-			position.x = Screen.width / 2;
-			shield_priv.transform.position = position;
-			position = shield_priv.transform.position;
-			position.z = 0;
-			shield_priv.transform.position = position;
-			position = shield_priv.transform.position;
-			position.y = @base.transform.position.y;
-			shield_priv.transform.position = position;
+			shield_priv.transform.position = new Vector3(Screen.width / 2, @base.transform.position.y, 0);
 			shield_priv.SendMessage("down", Time.time);
 		}
 	}

@@ -107,8 +107,7 @@ public class active_rocket : MonoBehaviour
             //Set angle of rocket
             Quaternion pcq = (rgd).gameObject.transform.localRotation;
             Vector3 ev = pcq.eulerAngles;
-            float angle_z = ds;
-            ev.z = angle_z;
+            ev.z = ds;
             pcq.eulerAngles = ev;
             (rgd).gameObject.transform.localRotation = pcq;
         }
@@ -120,8 +119,7 @@ public class active_rocket : MonoBehaviour
             //Set angle of rocket
             Quaternion pcq2 = (rgd).gameObject.transform.localRotation;
             Vector3 ev2 = pcq2.eulerAngles;
-            float angle_z2 = ds2;
-            ev2.z = angle_z2;
+            ev2.z = ds2;
             pcq2.eulerAngles = ev2;
             (rgd).gameObject.transform.localRotation = pcq2;
         }

@@ -187,10 +187,9 @@ public class house : MonoBehaviour
     //Get percent(Factor) of population that can be on
     public virtual void starting_population()
     {
-        PopulationGroup _switch4 = houseType;
-        if (_switch4 == PopulationGroup.House_50) population_count = _event.ak / 12f;
-        else if (_switch4 == PopulationGroup.House_100) population_count = _event.ak / 6f;
-        else if (_switch4 == PopulationGroup.House_200) population_count = _event.ak / 4f;
+        if (houseType == PopulationGroup.House_50) population_count = _event.ak / 12f;
+        else if (houseType == PopulationGroup.House_100) population_count = _event.ak / 6f;
+        else if (houseType == PopulationGroup.House_200) population_count = _event.ak / 4f;
     }
     //EXECUTE
     /// <summary>
@@ -200,18 +199,17 @@ public class house : MonoBehaviour
     /// <param name="other">Coolided object</param>
     public virtual void change_color(float force, Collider2D other)
     {
-        PopulationGroup _switch5 = houseType;
-        if (_switch5 == PopulationGroup.House_50)
+        if (houseType == PopulationGroup.House_50)
         {
             if ((image.gameObject.tag == "red_zone_up_base") && (((other).gameObject.tag == "rocket_down"))) collision_up(force, force, other);
             else if ((image.gameObject.tag == "red_zone_down_base") && (((other).gameObject.tag == "rocket_up"))) collision_down(force, force, other);
         }
-        else if (_switch5 == PopulationGroup.House_100)
+        else if (houseType == PopulationGroup.House_100)
         {
             if ((image.gameObject.tag == "red_zone_up_base") && (((other).gameObject.tag == "rocket_down"))) collision_up(force / 2f, force, other);
             else if ((image.gameObject.tag == "red_zone_down_base") && (((other).gameObject.tag == "rocket_up"))) collision_down(force / 2f, force, other);
         }
-        else if (_switch5 == PopulationGroup.House_200)
+        else if (houseType == PopulationGroup.House_200)
         {
             if ((image.gameObject.tag == "red_zone_up_base") && (((other).gameObject.tag == "rocket_down"))) collision_up(force / 3f, force, other);
             else if ((image.gameObject.tag == "red_zone_down_base") && (((other).gameObject.tag == "rocket_up"))) collision_down(force / 3f, force, other);

@@ -11,19 +11,7 @@ public class main_camera : MonoBehaviour
         cm2 = (Camera)GetComponent(typeof(Camera));
         //Fit camera to screen size
         cm2.orthographicSize = Screen.height / 2f;
-        float f = Screen.width / 2f;
-        Vector3 vg = (cm2).transform.position;
-        float value;
-        vg.x = value = f;
-        (cm2).transform.position = vg;
-        f = Screen.height / 2f;
-        vg = (cm2).transform.position;
-        vg.y = value = f;
-        (cm2).transform.position = vg;
-        f = -99;
-        vg = (cm2).transform.position;
-        vg.z = value = f;
-        (cm2).transform.position = vg;
+        cm2.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -99);
     }
     public virtual void Update()
     {
