@@ -288,7 +288,7 @@ public class rocket_control : MonoBehaviour
 		active_rocket1.transform.SetParent(cn.transform);
 		active_rocket1.transform.SetSiblingIndex(cn.transform.childCount - 5);
 		active_rocket1.transform.tag = "rocket_down";
-		active_rocket1.transform.localScale = new Vector3(1, 1, 1);
+		active_rocket1.transform.localScale = Vector3.one;
 		touch1 = touches[index].position;
 		wallet_down -= (choose_rocket1.GetComponent(typeof(active_rocket)) as active_rocket).price;
 		money_txt_down.text = wallet_down.ToString("F2") + " B";
@@ -301,7 +301,7 @@ public class rocket_control : MonoBehaviour
 		Vector2 delta = touches[index].position - touch1;
 		active_rocket1.transform.position = touch1;
 		if (delta.x >= 5 || delta.x <= -5 || delta.y >= 5 || delta.y <= -5)
-			active_rocket1.transform.rotation = Quaternion.Euler(0, 0, ((Mathf.Atan2(delta.y, delta.x) * 180 / Mathf.PI) - 90));
+			active_rocket1.transform.rotation = Quaternion.Euler(0, 0, ((Mathf.Atan2(delta.y, delta.x) * Mathf.Rad2Deg) - 90));
 		else
 			active_rocket1.transform.rotation = Quaternion.Euler(0, 0, 0);
 	}
@@ -312,7 +312,7 @@ public class rocket_control : MonoBehaviour
 		active_rocket2.transform.SetParent(cn.transform);
 		active_rocket2.transform.SetSiblingIndex(cn.transform.childCount - 5);
 		active_rocket2.transform.tag = "rocket_up";
-		active_rocket2.transform.localScale = new Vector3(1, 1, 1);
+		active_rocket2.transform.localScale = Vector3.one;
 		touch2 = touches[index].position;
 		wallet_up -= (choose_rocket2.GetComponent(typeof(active_rocket)) as active_rocket).price;
 		money_txt_up.text = wallet_up.ToString("F2") + " B";
@@ -325,7 +325,7 @@ public class rocket_control : MonoBehaviour
 		Vector2 delta = touches[index].position - touch2;
 		active_rocket2.transform.position = touch2;
 		if (delta.x >= 5 || delta.x <= -5 || delta.y >= 5 || delta.y <= -5)
-			active_rocket2.transform.rotation = Quaternion.Euler(0, 0, ((Mathf.Atan2(delta.y, delta.x) * 180 / Mathf.PI) - 90));
+			active_rocket2.transform.rotation = Quaternion.Euler(0, 0, ((Mathf.Atan2(delta.y, delta.x) * Mathf.Rad2Deg) - 90));
 		else
 			active_rocket2.transform.rotation = Quaternion.Euler(0, 0, 180);
 	}

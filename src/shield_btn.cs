@@ -23,11 +23,11 @@ public class shield_btn : MonoBehaviour
 	{
 		if (PlayerPrefs.GetFloat("wallet_down") >= (shield_prefab.GetComponent(typeof(shield_object)) as shield_object).shield_price)
 		{
-			shield_priv = Instantiate(shield_prefab, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+			shield_priv = Instantiate(shield_prefab, Vector3.zero, Quaternion.Euler(0, 0, 0)) as GameObject;
 			shield_priv.transform.SetParent(cn.transform);
 			shield_priv.transform.SetSiblingIndex(1);
 			shield_priv.transform.tag = "shield_down";
-			shield_priv.transform.localScale = new Vector3(1, 1, 1);
+			shield_priv.transform.localScale = Vector3.one;
 			shield_priv.transform.position = new Vector3(Screen.width / 2, @base.transform.position.y, 0);
 			shield_priv.SendMessage("down", Time.time);
 		}
@@ -37,11 +37,11 @@ public class shield_btn : MonoBehaviour
 	{
 		if (PlayerPrefs.GetFloat("wallet_down") >= (shield_prefab.GetComponent(typeof(shield_object_single_player)) as shield_object_single_player).shield_price)
 		{
-			shield_priv = Instantiate(shield_prefab, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
+			shield_priv = Instantiate(shield_prefab, Vector3.zero, Quaternion.Euler(0, 0, 0)) as GameObject;
 			shield_priv.transform.SetParent(cn.transform);
 			shield_priv.transform.SetSiblingIndex(1);
 			shield_priv.transform.tag = "shield_down";
-			shield_priv.transform.localScale = new Vector3(1, 1, 1);
+			shield_priv.transform.localScale = Vector3.one;
 			shield_priv.transform.position = new Vector3(Screen.width / 2, @base.transform.position.y, 0);
 			shield_priv.SendMessage("down", Time.time);
 		}
@@ -56,11 +56,11 @@ public class shield_btn : MonoBehaviour
 	{
 		if (PlayerPrefs.GetFloat("wallet_up") >= (shield_prefab.GetComponent(typeof(shield_object)) as shield_object).shield_price)
 		{
-			shield_priv = Instantiate(shield_prefab, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 180)) as GameObject;
+			shield_priv = Instantiate(shield_prefab, Vector3.zero, Quaternion.Euler(0, 0, 180)) as GameObject;
 			shield_priv.transform.SetParent(cn.transform);
 			shield_priv.transform.SetSiblingIndex(1);
 			shield_priv.transform.tag = "shield_up";
-			shield_priv.transform.localScale = new Vector3(1, 1, 1);
+			shield_priv.transform.localScale = Vector3.one;
 			shield_priv.transform.position = new Vector3(Screen.width / 2, @base.transform.position.y, 0);
 			shield_priv.SendMessage("up", Time.time);
 		}
@@ -70,11 +70,11 @@ public class shield_btn : MonoBehaviour
 	{
 		if (PlayerPrefs.GetFloat("wallet_up") >= (shield_prefab.GetComponent(typeof(shield_object_single_player)) as shield_object_single_player).shield_price)
 		{
-			shield_priv = Instantiate(shield_prefab, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 180)) as GameObject;
+			shield_priv = Instantiate(shield_prefab, Vector3.zero, Quaternion.Euler(0, 0, 180)) as GameObject;
 			shield_priv.transform.SetParent(cn.transform);
 			shield_priv.transform.SetSiblingIndex(1);
 			shield_priv.transform.tag = "shield_up";
-			shield_priv.transform.localScale = new Vector3(1, 1, 1);
+			shield_priv.transform.localScale = Vector3.one;
 			shield_priv.transform.position = new Vector3(Screen.width / 2, @base.transform.position.y, 0);
 			shield_priv.SendMessage("up", Time.time);
 		}

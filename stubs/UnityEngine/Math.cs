@@ -29,6 +29,8 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -66,11 +68,10 @@ namespace UnityEngine
         {
             get
             {
-                float d = 180 / Mathf.PI;
                 float ax = (float)Math.Asin(Math.Clamp(2 * (x * w - y * z), -1, 1));
                 float ay = (float)Math.Atan2(2 * (x * z + y * w), 1 - 2 * (x * x + y * y));
                 float az = (float)Math.Atan2(2 * (x * y + z * w), 1 - 2 * (x * x + z * z));
-                return new Vector3(Mathf.Repeat(ax * d, 360), Mathf.Repeat(ay * d, 360), Mathf.Repeat(az * d, 360));
+                return new Vector3(Mathf.Repeat(ax * Mathf.Rad2Deg, 360), Mathf.Repeat(ay * Mathf.Rad2Deg, 360), Mathf.Repeat(az * Mathf.Rad2Deg, 360));
             }
             set { this = Euler(value); }
         }
@@ -120,6 +121,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
+        public const float Rad2Deg = 180 / PI;
         public static float Abs(float f) { return Math.Abs(f); }
         internal static float Sin(float f) { return (float)Math.Sin(f); }
         internal static float Cos(float f) { return (float)Math.Cos(f); }

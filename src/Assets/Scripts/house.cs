@@ -234,7 +234,7 @@ public class house : MonoBehaviour
             //Show smoke animation
             GameObject smoke = (GameObject)Object.Instantiate(smoke_animation, (gameObject).gameObject.transform.position, (gameObject).gameObject.transform.rotation);
             (smoke).transform.SetParent(cn.transform);
-            (smoke).transform.localScale = new Vector3(1, 1, 1);
+            (smoke).transform.localScale = Vector3.one;
             force_amount = image.fillAmount;
         }
         if (population_count > 0)
@@ -272,7 +272,7 @@ public class house : MonoBehaviour
             ((Collider2D)((((gameObject).transform.GetChild(0)).gameObject).GetComponent(typeof(Collider2D)))).enabled = false;
             GameObject smoke = (GameObject)Object.Instantiate(smoke_animation, (gameObject).gameObject.transform.position, (gameObject).gameObject.transform.rotation);
             (smoke).transform.SetParent(cn.transform);
-            (smoke).transform.localScale = new Vector3(1, 1, 1);
+            (smoke).transform.localScale = Vector3.one;
             force_amount = image.fillAmount;
         }
         if (population_count <= 0) population_count -= force;

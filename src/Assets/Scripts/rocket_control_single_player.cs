@@ -215,7 +215,7 @@ public class rocket_control_single_player : MonoBehaviour
         this.active_rocket1.transform.SetSiblingIndex(this.cn.transform.childCount - 5);
 
         this.active_rocket1.transform.tag = "rocket_down";
-        this.active_rocket1.transform.localScale = new Vector3(1f, 1f, 1f);
+        this.active_rocket1.transform.localScale = Vector3.one;
         touch1 = touches[index].position;
         this.wallet_down -= ((active_rocket)this.choose_rocket1.GetComponent(typeof(active_rocket))).price;
         this.money_txt_down.text = this.wallet_down.ToString("F2") + " B";
@@ -229,7 +229,7 @@ public class rocket_control_single_player : MonoBehaviour
         Vector2 vel = touches[index].position - touch1;
         this.active_rocket1.transform.position = touch1;
         if (vel.x < 5 && vel.x > -5 && vel.y < 5 && vel.y > -5) this.active_rocket1.transform.rotation = Quaternion.Euler(0, 0, 0);
-        else this.active_rocket1.transform.rotation = Quaternion.Euler(new Vector3(0, 0, Mathf.Atan2(vel.y, vel.x) * 180 / Mathf.PI - 90));
+        else this.active_rocket1.transform.rotation = Quaternion.Euler(new Vector3(0, 0, Mathf.Atan2(vel.y, vel.x) * Mathf.Rad2Deg - 90));
     }
 
     void activ_rocket2(Vector2 position)
@@ -240,7 +240,7 @@ public class rocket_control_single_player : MonoBehaviour
         this.active_rocket2.transform.SetSiblingIndex(this.cn.transform.childCount - 5);
 
         this.active_rocket2.transform.tag = "rocket_up";
-        this.active_rocket2.transform.localScale = new Vector3(1f, 1f, 1f);
+        this.active_rocket2.transform.localScale = Vector3.one;
         this.wallet_up -= ((active_rocket)this.choose_rocket2.GetComponent(typeof(active_rocket))).price;
         this.money_txt_up.text = this.wallet_up.ToString("F2") + " B";
 

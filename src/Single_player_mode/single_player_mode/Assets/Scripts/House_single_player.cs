@@ -302,7 +302,7 @@ public class house_single_player : MonoBehaviour
 			transform.GetChild(0).GetComponent<Collider2D>().enabled = false;
 			GameObject temp1_smoke = (GameObject)Instantiate(smoke_animation, gameObject.transform.position, gameObject.transform.rotation);
 			temp1_smoke.transform.SetParent(cn.transform);
-			temp1_smoke.transform.localScale = new Vector3(1, 1, 1);
+			temp1_smoke.transform.localScale = Vector3.one;
 			force_amount = image.fillAmount;
 		}
 		if (population_count <= 0)
@@ -338,7 +338,7 @@ public class house_single_player : MonoBehaviour
 			transform.GetChild(0).GetComponent<Collider2D>().enabled = false;
 			GameObject temp1_smoke = (GameObject)Instantiate(smoke_animation, gameObject.transform.position, gameObject.transform.rotation);
 			temp1_smoke.transform.SetParent(cn.transform);
-			temp1_smoke.transform.localScale = new Vector3(1, 1, 1);
+			temp1_smoke.transform.localScale = Vector3.one;
 			force_amount = image.fillAmount;
 		}
 		if (population_count <= 0)
