@@ -362,22 +362,22 @@ public class rocket_control : MonoBehaviour
 
 	public void down_write(float population_down)
 	{
-		float d = PlayerPrefs.GetFloat("wallet_down");
-		d += Mathf.Floor((population_down * increase_money) * 100) / 100;
-		money_txt_down.text = d.ToString("F2") + " B";
-		PlayerPrefs.SetFloat("wallet_down", d);
+		float wallet = PlayerPrefs.GetFloat("wallet_down");
+		wallet += Mathf.Floor((population_down * increase_money) * 100) / 100;
+		money_txt_down.text = wallet.ToString("F2") + " B";
+		PlayerPrefs.SetFloat("wallet_down", wallet);
 		PlayerPrefs.Save();
-		wallet_down = d;
+		wallet_down = wallet;
 	}
 
 	public void up_write(float population_up)
 	{
-		float d = PlayerPrefs.GetFloat("wallet_up");
-		d += Mathf.Floor((population_up * increase_money) * 100) / 100;
-		money_txt_up.text = d.ToString("F2") + " B";
-		PlayerPrefs.SetFloat("wallet_up", d);
+		float wallet = PlayerPrefs.GetFloat("wallet_up");
+		wallet += Mathf.Floor((population_up * increase_money) * 100) / 100;
+		money_txt_up.text = wallet.ToString("F2") + " B";
+		PlayerPrefs.SetFloat("wallet_up", wallet);
 		PlayerPrefs.Save();
-		wallet_up = d;
+		wallet_up = wallet;
 	}
 
 	public void increase_popul()

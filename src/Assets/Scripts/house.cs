@@ -22,7 +22,7 @@ public class house : MonoBehaviour
     private GameObject cn;
     //Height about how much people die
     public GameObject small_txt;
-    private GameObject eplosion_prefab;
+    private GameObject explosion_prefab;
     private GameObject expl;
     //Value that says how many point is filled after repair
     private float repair_value;
@@ -239,12 +239,12 @@ public class house : MonoBehaviour
         }
         if (population_count > 0)
         {
-            eplosion_prefab = ((active_rocket)(other).gameObject.GetComponent(typeof(active_rocket))).explosion;
+            explosion_prefab = ((active_rocket)(other).gameObject.GetComponent(typeof(active_rocket))).explosion;
             //set text object special
             small_txt_object = (GameObject)Object.Instantiate(small_txt, position_collision, Quaternion.Euler(0, 0, 0));
             small_txt_object.transform.SetParent(cn.transform);
             ((Text)(small_txt_object.GetComponent(typeof(Text)))).text = "-" + (force).ToString("F2") + " M";
-            expl = (GameObject)Object.Instantiate(eplosion_prefab, position_collision, Quaternion.Euler(0, 0, 0));
+            expl = (GameObject)Object.Instantiate(explosion_prefab, position_collision, Quaternion.Euler(0, 0, 0));
             expl.transform.SetParent(cn.transform);
             image.fillAmount -= force_amount;
             ((Image)image.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color = Color.Lerp(((Image)image.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color, Color.red, force);
@@ -278,12 +278,12 @@ public class house : MonoBehaviour
         if (population_count <= 0) population_count -= force;
         else
         {
-            eplosion_prefab = ((active_rocket)(other).gameObject.GetComponent(typeof(active_rocket))).explosion;
+            explosion_prefab = ((active_rocket)(other).gameObject.GetComponent(typeof(active_rocket))).explosion;
             //small text
             small_txt_object = (GameObject)Object.Instantiate(small_txt, position_collision, Quaternion.Euler(0, 0, 180));
             small_txt_object.transform.SetParent(cn.transform);
             ((Text)(small_txt_object.GetComponent(typeof(Text)))).text = "-" + (force).ToString("F2") + " M";
-            expl = (GameObject)Object.Instantiate(eplosion_prefab, position_collision, Quaternion.Euler(0, 0, 180));
+            expl = (GameObject)Object.Instantiate(explosion_prefab, position_collision, Quaternion.Euler(0, 0, 180));
             expl.transform.SetParent(cn.transform);
             (_event).gameObject.SendMessage("set_population_up_bol", false);
             image.fillAmount -= force_amount;

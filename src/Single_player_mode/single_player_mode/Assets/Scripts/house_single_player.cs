@@ -15,7 +15,7 @@ public class house_single_player : MonoBehaviour
 	private Vector3 position_collision;
 	private GameObject cn;
 	public GameObject small_txt;
-	private GameObject eplosion_prefab;
+	private GameObject explosion_prefab;
 	private GameObject expl;
 
 	private float repair_value;
@@ -131,9 +131,9 @@ public class house_single_player : MonoBehaviour
 				if (alls[k].gameObject.tag == "rocket_down" || alls[k].gameObject.tag == "rocket_up")
 				{
 					GameObject explosion = ((active_rocket)alls[k].gameObject.GetComponent(typeof(active_rocket))).explosion;
-					GameObject temp1_expl = (GameObject)Instantiate(explosion, alls[k].gameObject.transform.position, alls[k].gameObject.transform.rotation);
-					temp1_expl.transform.SetParent(cn.transform);
-					temp1_expl.transform.SetSiblingIndex(cn.transform.childCount - 5);
+					GameObject explosion_object = (GameObject)Instantiate(explosion, alls[k].gameObject.transform.position, alls[k].gameObject.transform.rotation);
+					explosion_object.transform.SetParent(cn.transform);
+					explosion_object.transform.SetSiblingIndex(cn.transform.childCount - 5);
 					Destroy(alls[k].gameObject);
 				}
 		}
@@ -300,9 +300,9 @@ public class house_single_player : MonoBehaviour
 			force = population_count;
 			GetComponent<Collider2D>().enabled = false;
 			transform.GetChild(0).GetComponent<Collider2D>().enabled = false;
-			GameObject temp1_smoke = (GameObject)Instantiate(smoke_animation, gameObject.transform.position, gameObject.transform.rotation);
-			temp1_smoke.transform.SetParent(cn.transform);
-			temp1_smoke.transform.localScale = Vector3.one;
+			GameObject smoke = (GameObject)Instantiate(smoke_animation, gameObject.transform.position, gameObject.transform.rotation);
+			smoke.transform.SetParent(cn.transform);
+			smoke.transform.localScale = Vector3.one;
 			force_amount = image.fillAmount;
 		}
 		if (population_count <= 0)
@@ -310,11 +310,11 @@ public class house_single_player : MonoBehaviour
 		}
 		else
 		{
-			eplosion_prefab = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).explosion;
+			explosion_prefab = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).explosion;
 			small_txt_object = (GameObject)Instantiate(small_txt, position_collision, Quaternion.Euler(0, 0, 0));
 			small_txt_object.transform.SetParent(cn.transform);
 			small_txt_object.GetComponent<Text>().text = ("-" + force.ToString("F2")) + " M";
-			expl = (GameObject)Instantiate(eplosion_prefab, position_collision, Quaternion.Euler(0, 0, 0));
+			expl = (GameObject)Instantiate(explosion_prefab, position_collision, Quaternion.Euler(0, 0, 0));
 			expl.transform.SetParent(cn.transform);
 			image.fillAmount -= force_amount;
 			image.gameObject.transform.GetChild(0).GetComponent<Image>().color = Color.Lerp(image.gameObject.transform.GetChild(0).GetComponent<Image>().color, Color.red, force);
@@ -336,9 +336,9 @@ public class house_single_player : MonoBehaviour
 			force = population_count;
 			GetComponent<Collider2D>().enabled = false;
 			transform.GetChild(0).GetComponent<Collider2D>().enabled = false;
-			GameObject temp1_smoke = (GameObject)Instantiate(smoke_animation, gameObject.transform.position, gameObject.transform.rotation);
-			temp1_smoke.transform.SetParent(cn.transform);
-			temp1_smoke.transform.localScale = Vector3.one;
+			GameObject smoke = (GameObject)Instantiate(smoke_animation, gameObject.transform.position, gameObject.transform.rotation);
+			smoke.transform.SetParent(cn.transform);
+			smoke.transform.localScale = Vector3.one;
 			force_amount = image.fillAmount;
 		}
 		if (population_count <= 0)
@@ -347,11 +347,11 @@ public class house_single_player : MonoBehaviour
 		}
 		else
 		{
-			eplosion_prefab = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).explosion;
+			explosion_prefab = ((active_rocket)other.gameObject.GetComponent(typeof(active_rocket))).explosion;
 			small_txt_object = (GameObject)Instantiate(small_txt, position_collision, Quaternion.Euler(0, 0, 180));
 			small_txt_object.transform.SetParent(cn.transform);
 			small_txt_object.GetComponent<Text>().text = ("-" + force.ToString("F2")) + " M";
-			expl = (GameObject)Instantiate(eplosion_prefab, position_collision, Quaternion.Euler(0, 0, 180));
+			expl = (GameObject)Instantiate(explosion_prefab, position_collision, Quaternion.Euler(0, 0, 180));
 			expl.transform.SetParent(cn.transform);
 			Event.gameObject.SendMessage("set_population_up_bol", false);
 			image.fillAmount -= force_amount;
