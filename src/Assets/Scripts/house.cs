@@ -64,9 +64,9 @@ public class house : MonoBehaviour
         //Change color of house
         ((Image)home.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color = Color.Lerp(((Image)home.gameObject.transform.GetChild(0).GetComponent(typeof(Image))).color, Color.white, repair_value * 2);
         // Set population base on percent how is house broken
-        if ((((house)(home).gameObject.GetComponent(typeof(house))).houseType == PopulationGroup.House_50) && ((((house)(home).gameObject.GetComponent(typeof(house))).population_count <= (_event.ak / 12f)) == false)) ((house)(home).gameObject.GetComponent(typeof(house))).population_count = _event.ak / 12f;
-        if ((((house)(home).gameObject.GetComponent(typeof(house))).houseType == PopulationGroup.House_100) && ((((house)(home).gameObject.GetComponent(typeof(house))).population_count <= (_event.ak / 6f)) == false)) ((house)(home).gameObject.GetComponent(typeof(house))).population_count = _event.ak / 6f;
-        if ((((house)(home).gameObject.GetComponent(typeof(house))).houseType == PopulationGroup.House_200) && ((((house)(home).gameObject.GetComponent(typeof(house))).population_count <= (_event.ak / 4f)) == false)) ((house)(home).gameObject.GetComponent(typeof(house))).population_count = _event.ak / 4f;
+        if ((((house)home.gameObject.GetComponent(typeof(house))).houseType == PopulationGroup.House_50) && (((house)home.gameObject.GetComponent(typeof(house))).population_count > (_event.ak / 12f))) ((house)home.gameObject.GetComponent(typeof(house))).population_count = _event.ak / 12f;
+        if ((((house)home.gameObject.GetComponent(typeof(house))).houseType == PopulationGroup.House_100) && (((house)home.gameObject.GetComponent(typeof(house))).population_count > (_event.ak / 6f))) ((house)home.gameObject.GetComponent(typeof(house))).population_count = _event.ak / 6f;
+        if ((((house)home.gameObject.GetComponent(typeof(house))).houseType == PopulationGroup.House_200) && (((house)home.gameObject.GetComponent(typeof(house))).population_count > (_event.ak / 4f))) ((house)home.gameObject.GetComponent(typeof(house))).population_count = _event.ak / 4f;
     }
     //For all house calls us this command when bottom bar is pressed
     public virtual void repair_down()
@@ -77,7 +77,7 @@ public class house : MonoBehaviour
             bool repaired = false;
             for (int q = 0; q < images.Length; q++)
             {
-                if ((((images[q]).gameObject.tag == "red_zone_down_base") && (((images[q].fillAmount <= 0) == false)) && (((images[q].fillAmount >= 1) == false))))
+                if (images[q].gameObject.tag == "red_zone_down_base" && !(images[q].fillAmount <= 0) && !(images[q].fillAmount >= 1))
                 {
                     repaired = true;
                     repair_concrete_house(images[q]);
@@ -90,7 +90,7 @@ public class house : MonoBehaviour
             }
             for (int w = 0; w < images.Length; w++)
             {
-                if (((images[w]).gameObject.tag == "red_zone_down_base") && ((images[w].fillAmount >= 1) == false)) (_event).gameObject.SendMessage("set_population_down_bol", false);
+                if (images[w].gameObject.tag == "red_zone_down_base" && !(images[w].fillAmount >= 1)) _event.gameObject.SendMessage("set_population_down_bol", false);
             }
         }
     }
@@ -109,8 +109,8 @@ public class house : MonoBehaviour
         Image[] images = (Image[])Object.FindObjectsOfType(typeof(Image));
         for (int j = 0; j < images.Length; j++)
         {
-            if (((images[j]).gameObject.tag == "red_zone_down_base") && ((images[j].fillAmount <= 0) == false)) end_down = false;
-            if (((images[j]).gameObject.tag == "red_zone_up_base") && ((images[j].fillAmount <= 0) == false)) end_up = false;
+            if (images[j].gameObject.tag == "red_zone_down_base" && !(images[j].fillAmount <= 0)) end_down = false;
+            if (images[j].gameObject.tag == "red_zone_up_base" && !(images[j].fillAmount <= 0)) end_up = false;
         }
         if (end_down || end_up)
         {
@@ -155,7 +155,7 @@ public class house : MonoBehaviour
             bool repaired_up = false;
             for (int qa = 0; qa < images_up.Length; qa++)
             {
-                if ((((images_up[qa]).gameObject.tag == "red_zone_up_base") && (((images_up[qa].fillAmount <= 0) == false)) && (((images_up[qa].fillAmount >= 1) == false))))
+                if (images_up[qa].gameObject.tag == "red_zone_up_base" && !(images_up[qa].fillAmount <= 0) && !(images_up[qa].fillAmount >= 1))
                 {
                     repaired_up = true;
                     repair_concrete_house(images_up[qa]);
@@ -168,7 +168,7 @@ public class house : MonoBehaviour
             }
             for (int wa = 0; wa < images_up.Length; wa++)
             {
-                if (((images_up[wa]).gameObject.tag == "red_zone_up_base") && ((images_up[wa].fillAmount >= 1) == false)) (_event).gameObject.SendMessage("set_population_up_bol", false);
+                if (images_up[wa].gameObject.tag == "red_zone_up_base" && !(images_up[wa].fillAmount >= 1)) _event.gameObject.SendMessage("set_population_up_bol", false);
             }
         }
     }

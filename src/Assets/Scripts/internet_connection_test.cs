@@ -11,7 +11,7 @@ public class internet_connection_test : MonoBehaviour
         //check if there is an internet connection, away from the main thread so that the game goes on
         System.Threading.Tasks.Task<bool> check = System.Threading.Tasks.Task.Run(() => CheckForInternetConnection());
         while (!check.IsCompleted) yield return null;
-        if (check.Result == false) gameObject.SetActive(true); //turn on internet alert ( asking for internet connectio)
+        if (!check.Result) gameObject.SetActive(true); //turn on internet alert ( asking for internet connectio)
         else gameObject.SetActive(false);
     }
     public virtual void Update()
