@@ -132,7 +132,4 @@ public class active_rocket : MonoBehaviour
         rotation_z = (rgd).gameObject.transform.localRotation.eulerAngles.z;
         StartCoroutine(second_step());
     }
-    public virtual void Main()
-    {
-    }
 }

@@ -30,7 +30,4 @@ public class animation_smoke : MonoBehaviour
         //Go to next texture
         i++;
     }
-    public virtual void Main()
-    {
-    }
 }

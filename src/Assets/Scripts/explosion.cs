@@ -47,7 +47,4 @@ public class explosion : MonoBehaviour
             if (i == (explosion_animation.Length - 1)) Object.Destroy(gameObject);
         }
     }
-    public virtual void Main()
-    {
-    }
 }

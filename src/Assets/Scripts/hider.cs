@@ -17,7 +17,4 @@ public class hider : MonoBehaviour
         //Destroy rocket
         Object.Destroy(other.gameObject);
     }
-    public virtual void Main()
-    {
-    }
 }

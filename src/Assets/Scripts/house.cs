@@ -303,7 +303,4 @@ public class house : MonoBehaviour
         (slider).gameObject.SetActive(true);
         (slider).SendMessage("set_speed", refr);
     }
-    public virtual void Main()
-    {
-    }
 }

@@ -41,7 +41,4 @@ public class internet_connection_test : MonoBehaviour
             if (stream != null) stream.Dispose();
         }
     }
-    public virtual void Main()
-    {
-    }
 }

@@ -28,7 +28,4 @@ public class level_load : MonoBehaviour
     {
         Application.LoadLevel("single_player");
     }
-    public virtual void Main()
-    {
-    }
 }

@@ -16,7 +16,4 @@ public class main_camera : MonoBehaviour
     public virtual void Update()
     {
     }
-    public virtual void Main()
-    {
-    }
 }

@@ -23,7 +23,4 @@ public class music_play_sound : MonoBehaviour
     public virtual void Update()
     {
     }
-    public virtual void Main()
-    {
-    }
 }
