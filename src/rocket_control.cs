@@ -279,7 +279,7 @@ public class rocket_control : MonoBehaviour
 	public void start_slider(GameObject amount, float refr)
 	{
 		(amount.GetComponent(typeof(Collider2D)) as Collider2D).enabled = false;
-		(amount.transform.parent.gameObject).SendMessage("start_slider", refr);
+		amount.transform.parent.gameObject.SendMessage("start_slider", refr);
 	}
 
 	public void activ_rocket1(int index)

@@ -52,7 +52,7 @@ public class active_rocket : MonoBehaviour
     //MOVE
     public virtual void Update()
     {
-        rgd.velocity = (rgd).gameObject.transform.up * speed;
+        rgd.velocity = rgd.gameObject.transform.up * speed;
         curve();
     }
     //CheckCurve
@@ -64,7 +64,7 @@ public class active_rocket : MonoBehaviour
         //Position_y - state 1
         yield return typeof(WaitForEndOfFrame);   //wait y position of rocket is down 
         //check if pos_y is same as original from state 1
-        rozdiel = position_y - (rgd).gameObject.transform.localPosition.y;
+        rozdiel = position_y - rgd.gameObject.transform.localPosition.y;
         if ((rozdiel < 0.01f) && (rozdiel > -0.01f)) start_curve();
     }
     //TERMINATION
@@ -103,33 +103,33 @@ public class active_rocket : MonoBehaviour
         if (((Mathf.Abs(rozdiel) > 0.01f)) && (position_y < 0))
         {
             //CurveFunction - get y angle of rocket
-            float ds = Mathf.SmoothDampAngle((rgd).gameObject.transform.localRotation.eulerAngles.z, (rgd).gameObject.transform.localRotation.eulerAngles.z - rotation_z, ref vel, intensity_curve);
+            float ds = Mathf.SmoothDampAngle(rgd.gameObject.transform.localRotation.eulerAngles.z, rgd.gameObject.transform.localRotation.eulerAngles.z - rotation_z, ref vel, intensity_curve);
             //Set angle of rocket
-            Quaternion pcq = (rgd).gameObject.transform.localRotation;
+            Quaternion pcq = rgd.gameObject.transform.localRotation;
             Vector3 ev = pcq.eulerAngles;
             ev.z = ds;
             pcq.eulerAngles = ev;
-            (rgd).gameObject.transform.localRotation = pcq;
+            rgd.gameObject.transform.localRotation = pcq;
         }
         //Check state if position_y is same as original in time "n". rocket moving down
         else if ((Mathf.Abs(rozdiel) > 0.01f) && (position_y > 0))
         {
             //CurveFunction - get y angle of rocket
-            float ds2 = Mathf.SmoothDampAngle((rgd).gameObject.transform.localRotation.eulerAngles.z, (rgd).gameObject.transform.localRotation.eulerAngles.z - rotation_z + 180, ref vel, intensity_curve);
+            float ds2 = Mathf.SmoothDampAngle(rgd.gameObject.transform.localRotation.eulerAngles.z, rgd.gameObject.transform.localRotation.eulerAngles.z - rotation_z + 180, ref vel, intensity_curve);
             //Set angle of rocket
-            Quaternion pcq2 = (rgd).gameObject.transform.localRotation;
+            Quaternion pcq2 = rgd.gameObject.transform.localRotation;
             Vector3 ev2 = pcq2.eulerAngles;
             ev2.z = ds2;
             pcq2.eulerAngles = ev2;
-            (rgd).gameObject.transform.localRotation = pcq2;
+            rgd.gameObject.transform.localRotation = pcq2;
         }
     }
     //EXECUTE
     //Method gets original position values and gives information, state 1
     public virtual void start_curve()
     {
-        position_y = (rgd).gameObject.transform.localPosition.y;
-        rotation_z = (rgd).gameObject.transform.localRotation.eulerAngles.z;
+        position_y = rgd.gameObject.transform.localPosition.y;
+        rotation_z = rgd.gameObject.transform.localRotation.eulerAngles.z;
         StartCoroutine(second_step());
     }
 }
